@@ -1,0 +1,21 @@
+using System;
+using System.Windows.Forms;
+
+namespace Launcher
+{
+    internal static class Program
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [STAThread]
+        private static void Main()
+        {
+            Application.EnableVisualStyles();
+            // Must come before any window is created, otherwise Windows Forms throws
+            // InvalidOperationException.
+            Application.SetCompatibleTextRenderingDefault(false);
+            // Runs before Form1 is constructed.
+            Bootstrap.Bootstrapper.EnsureInitialized();
+            Application.Run(new GPSPlayerInstaller.Form1());
+        }
+    }
+}
