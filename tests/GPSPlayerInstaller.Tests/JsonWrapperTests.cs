@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace GPSPlayerInstaller.Tests {
+    public class JsonWrapperTests {
+        [Fact]
+        public void MakeJsonWritesNestedValues() {
+            var inner = new Dictionary<string, object> { { "x", 1 } };
+            var values = new Dictionary<string, object> {
+                { "name", "gps" },
+                { "n", -42 },
+                { "list", new List<object> { "a", 2 } },
+                { "inner", inner },
+            };
+            Assert.Equal("{\"name\": \"gps\", \"n\": -42, \"list\": [\"a\", 2], \"inner\": {\"x\": 1}}",
+                JsonWrapper.MakeJson(values));
+        }
+
+        [Fact]
+        public void ReadJsonReadsNestedValues() {
+            var values = JsonWrapper.ReadJson("{ \"name\" : \"gps\",\n\t\"n\": -42,\r\n \"list\": [ \"a\" , 2 ], \"inner\": {\"x\": 1} }");
+            Assert.Equal("gps", values["name"]);
+            Assert.Equal(-42, values["n"]);
+            Assert.Equal(new List<object> { "a", 2 }, values["list"]);
+            Assert.Equal(1, ((Dictionary<string, object>)values["inner"])["x"]);
+        }
+
+        [Fact]
+        public void MakeJsonRejectsOtherTypesAndWritesEmptyContainers() {
+            Assert.Throws<InvalidOperationException>(() =>
+                JsonWrapper.MakeJson(new Dictionary<string, object> { { "n", 1L } }));
+            Assert.Throws<InvalidOperationException>(() =>
+                JsonWrapper.MakeJson(new Dictionary<string, object> { { "l", new List<object> { 1L } } }));
+            var empty = new Dictionary<string, object> {
+                { "d", new Dictionary<string, object>() },
+                { "l", new List<object>() },
+            };
+            Assert.Equal("{\"d\": {}, \"l\": []}", JsonWrapper.MakeJson(empty));
+        }
+
+        [Fact]
+        public void ReadJsonKeepsLastKeyAndIgnoresTrailingText() {
+            var values = JsonWrapper.ReadJson("{\"d\": {}, \"l\": [], \"k\": 1, \"k\": 2} tail");
+            Assert.Empty((Dictionary<string, object>)values["d"]);
+            Assert.Empty((List<object>)values["l"]);
+            Assert.Equal(2, values["k"]);
+        }
+
+        [Theory]
+        [InlineData("{\"a\": true}")]
+        [InlineData("{\"a\": 1,}")]
+        [InlineData("{\"a\": \"open}")]
+        public void ReadJsonRejectsWhatItDoesNotRead(string json) {
+            Assert.Throws<InvalidOperationException>(() => JsonWrapper.ReadJson(json));
+        }
+    }
+}
