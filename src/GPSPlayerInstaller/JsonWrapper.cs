@@ -177,14 +177,14 @@ namespace GPSPlayerInstaller {
         }
 
         /// <summary>
-        /// For "-42,", mins becomes -1 and num builds 4 then 42. It stops at ',' and returns -42,
+        /// For "-42,", sign becomes -1 and num builds 4 then 42. It stops at ',' and returns -42,
         /// leaving index on the comma.
         /// </summary>
         static int ReadInt(string json, ref int index) {
             ReadSpaces(json, ref index);
-            var mins = 1;
+            var sign = 1;
             if (json[index] == '-') {
-                mins = -1;
+                sign = -1;
                 index++;
             }
             var num = 0;
@@ -193,7 +193,7 @@ namespace GPSPlayerInstaller {
             while (index < json.Length) {
                 var ch = json[index];
                 if (!('0' <= ch && ch <= '9')) {
-                    return num * mins;
+                    return num * sign;
                 }
                 num = num * 10 + ch - '0';
                 index++;
