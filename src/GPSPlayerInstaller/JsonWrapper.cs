@@ -112,9 +112,8 @@ namespace GPSPlayerInstaller {
                 first = false;
                 var key = ReadString(json, ref index);
                 ReadCharacter(':', json, ref index);
-                var val = ReadValue(json, ref index);
                 // A repeated key keeps its last value.
-                dictionary[key] = val;
+                dictionary[key] = ReadValue(json, ref index);
             }
             throw new InvalidOperationException();
         }
@@ -154,8 +153,7 @@ namespace GPSPlayerInstaller {
                     ReadCharacter(',', json, ref index);
                 }
                 first = false;
-                var v = ReadValue(json, ref index);
-                lst.Add(v);
+                lst.Add(ReadValue(json, ref index));
             }
             throw new InvalidOperationException();
         }
