@@ -5,7 +5,6 @@ namespace Launcher
 {
     internal static class Program
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [STAThread]
         private static void Main()
         {
