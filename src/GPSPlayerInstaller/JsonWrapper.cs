@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace GPSPlayerInstaller {
@@ -80,7 +81,7 @@ namespace GPSPlayerInstaller {
         }
 
         static string MakeJsonByDouble(double d) {
-            return d.ToString();
+            return d.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using Xunit;
 
 namespace GPSPlayerInstaller.Tests {
@@ -37,6 +39,17 @@ namespace GPSPlayerInstaller.Tests {
                 { "l", new List<object>() },
             };
             Assert.Equal("{\"d\": {}, \"l\": []}", JsonWrapper.MakeJson(empty));
+        }
+
+        [Fact]
+        public void MakeJsonWritesDoublesWithAPointInAnyCulture() {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try {
+                Assert.Equal("{\"d\": 1.5}", JsonWrapper.MakeJson(new Dictionary<string, object> { { "d", 1.5 } }));
+            } finally {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
