@@ -25,8 +25,8 @@ namespace GPSPlayerInstaller {
                 // The separator goes before every entry but the first, so none trails.
                 if (!first) json += ", ";
                 first = false;
-                // Keys are written between quotes exactly as they stand.
-                json += "\"" + kv.Key + "\": ";
+                // Keys are escaped like string values.
+                json += MakeJsonByString(kv.Key) + ": ";
                 if (kv.Value.GetType() == typeof(string)) {
                     json += MakeJsonByString((string)kv.Value);
                 } else if (kv.Value.GetType() == typeof(int)) {
@@ -73,7 +73,17 @@ namespace GPSPlayerInstaller {
         }
 
         static string MakeJsonByString(string str) {
-            return "\"" + str + "\"";
+            var json = "\"";
+            foreach (var ch in str) {
+                if (ch == '\"' || ch == '\\') {
+                    json += "\\" + ch;
+                } else if (ch < ' ') {
+                    json += "\\u" + ((int)ch).ToString("x4");
+                } else {
+                    json += ch;
+                }
+            }
+            return json + "\"";
         }
 
         static string MakeJsonByInt(int n) {
@@ -160,7 +170,8 @@ namespace GPSPlayerInstaller {
         }
 
         /// <summary>
-        /// Text is copied up to the next quote, with no escape handling.
+        /// Text is copied up to the next unescaped quote; \uXXXX, \b, \f, \n, \r and \t are decoded,
+        /// and any other escaped character stands for itself.
         /// </summary>
         static string ReadString(string json, ref int index) {
             ReadCharacter('\"', json, ref index);
@@ -169,6 +180,15 @@ namespace GPSPlayerInstaller {
                 var ch = json[index++];
                 if (ch == '\"') {
                     return str;
+                }
+                if (ch == '\\') {
+                    ch = json[index++];
+                    if (ch == 'u') {
+                        ch = (char)Convert.ToInt32(json.Substring(index, 4), 16);
+                        index += 4;
+                    } else if ("bfnrt".IndexOf(ch) >= 0) {
+                        ch = "\b\f\n\r\t"["bfnrt".IndexOf(ch)];
+                    }
                 }
                 str += ch;
             }

@@ -53,6 +53,15 @@ namespace GPSPlayerInstaller.Tests {
         }
 
         [Fact]
+        public void MakeJsonEscapesStringsThatReadJsonReadsBack() {
+            var values = new Dictionary<string, object> { { "a\"b", "c:\\d\"e\nf" } };
+            var json = JsonWrapper.MakeJson(values);
+            Assert.Equal("{\"a\\\"b\": \"c:\\\\d\\\"e\\u000af\"}", json);
+            Assert.Equal(values, JsonWrapper.ReadJson(json));
+            Assert.Equal("x\ty", JsonWrapper.ReadJson("{\"a\": \"x\\ty\"}")["a"]);
+        }
+
+        [Fact]
         public void ReadJsonKeepsLastKeyAndIgnoresTrailingText() {
             var values = JsonWrapper.ReadJson("{\"d\": {}, \"l\": [], \"k\": 1, \"k\": 2} tail");
             Assert.Empty((Dictionary<string, object>)values["d"]);
